@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MDFoodHolderScript : MonoBehaviour {
+
+    //=====================
+    public GameObject[] Food;
+    //=====================	
+}
