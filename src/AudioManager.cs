@@ -18,6 +18,21 @@ public class AudioManager : MonoBehaviour {
 
 	private Hashtable audioClip;
 	
+	public static AudioManager GetInstance() {
+		if(instance)
+		{
+			return instance;
+		}
+		else
+		{
+			GameObject gameObject = new GameObject();
+			gameObject.name = "AudioManager";
+			instance = (AudioManager)gameObject.AddComponent(typeof(AudioManager));
+			UnityEngine.Object.DontDestroyOnLoad(gameObject);
+			return instance;
+		}
+	}
+
 	public virtual void Awake () {
 		audioSource = new List<List<AudioSource>>();
 		audioClip = new Hashtable ();

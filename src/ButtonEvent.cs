@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 /// <summary>
 /// Unity mouse events need a collider on the object.
@@ -51,6 +52,36 @@ public class ButtonEvent : MonoBehaviour
 	}
 
 	public virtual void AwakeCode()
+	{
+		/* do nothing */
+	}
+
+	public virtual void Start()
+	{
+		/* do nothing */
+	}
+
+	public virtual void OnMouseUp()
+	{
+		/* do nothing */
+	}
+
+	public virtual void Execute2()
+	{
+		/* do nothing */
+	}
+
+	public virtual IEnumerator Throw()
+	{
+		yield break;
+	}
+
+	public virtual void FailBin()
+	{
+		/* do nothing */
+	}
+
+	public virtual void SuccessBin()
 	{
 		/* do nothing */
 	}
