@@ -93,7 +93,8 @@ namespace UnityEngine
         /// <summary>Sends a message that the object may not take, as a touch or the player's quit does.</summary>
         public static void Notify(GameObject go, string message) { Send(go, message, new object[0], false); }
 
-        public static void Frame(float seconds)
+        /// <summary>One frame; the host's input (a touch, a typed line, an alert's answer) comes after Start and before Update.</summary>
+        public static void Frame(float seconds, Action input = null)
         {
             frame++;
             Time.deltaTime = seconds * Time.timeScale;
@@ -112,6 +113,7 @@ namespace UnityEngine
                     any = true;
                 }
             }
+            input?.Invoke();
             List<MonoBehaviour> running = Behaviours().Where(b => b.started).ToList();
             foreach (MonoBehaviour b in running) if (Runs(b)) Call(b, "Update", new object[0]);
             foreach (MonoBehaviour b in running) if (Runs(b)) Call(b, "OnGUI", new object[0]);

@@ -56,13 +56,17 @@ public static class Program
                 Host.Frame(FrameSeconds);
                 break;
             case "type":
-                if (!Host.Type(line.Length > 5 ? line.Substring(5) : "")) Console.WriteLine("No keyboard is open");
-                Host.Frame(FrameSeconds);
+                Host.Frame(FrameSeconds, () =>
+                {
+                    if (!Host.Type(line.Length > 5 ? line.Substring(5) : "")) Console.WriteLine("No keyboard is open");
+                });
                 break;
             case "alert":
-                if (AdManager.Esc) EtceteraAndroidManager.AlertButtonClicked(rest);
-                else Console.WriteLine("No alert is open");
-                Host.Frame(FrameSeconds);
+                Host.Frame(FrameSeconds, () =>
+                {
+                    if (AdManager.Esc) EtceteraAndroidManager.AlertButtonClicked(rest);
+                    else Console.WriteLine("No alert is open");
+                });
                 break;
             case "look":
                 foreach (GameObject root in Host.Live().Where(g => g.transform.parent == null && g.active)) Look(root, "");
@@ -89,12 +93,13 @@ public static class Program
             Console.WriteLine("Nothing to tap named " + name);
             return;
         }
-        Host.Notify(target, "OnMouseDown");
-        Host.Frame(FrameSeconds);
+        Host.Frame(FrameSeconds, () => Host.Notify(target, "OnMouseDown"));
         if (!target) return;
-        Host.Notify(target, "OnMouseUpAsButton");
-        Host.Notify(target, "OnMouseUp");
-        Host.Frame(FrameSeconds);
+        Host.Frame(FrameSeconds, () =>
+        {
+            Host.Notify(target, "OnMouseUpAsButton");
+            Host.Notify(target, "OnMouseUp");
+        });
     }
 
     static void Look(GameObject node, string indent)
