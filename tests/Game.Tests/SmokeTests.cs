@@ -1,3 +1,0 @@
-using Xunit;
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-public class SmokeTests { [Fact] public void Builds() { Assert.True(true); } }
