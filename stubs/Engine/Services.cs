@@ -6,9 +6,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, IPhonePlayer, Android }
+    public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, Android }
 
-    public enum KeyCode { None, Escape, Return, Space }
+    public enum KeyCode { Escape }
 
     public enum iPhoneKeyboardType { Default }
 
