@@ -89,6 +89,8 @@ public class MDMainScript : MonoBehaviour {
 			else
 			{
 				quitting = false;
+				Time.timeScale = 1;
+				AdManager.Esc = false;
 			}
 		}
 
@@ -124,7 +126,7 @@ public class MDMainScript : MonoBehaviour {
 	
 				AdManager.Esc = true;
 				// A near-zero time scale freezes tweens and timed waits while the alert is up.
-				// ExitGame does not reset it.
+				// ExitGame sets both back when the answer is No.
 				Time.timeScale = 0.0001f;
 			}
 		}

@@ -234,6 +234,17 @@ public class JobTests
         Boot();
         Program.Run("back");
         Assert.True(AdManager.Esc);
+        Program.Run("alert No");
+        Assert.False(Host.QuitRequested);
+        StartRound();
+        Assert.True(Tappable("PauseUI"));
+
+        Tap("PauseUI");
+        Tap("MainMenu");
+        Tap("Yes");
+        Until(() => Find("TitleScreen"), 3);
+        Program.Run("back");
+        Assert.True(AdManager.Esc);
         Program.Run("alert Yes");
         Assert.True(Host.QuitRequested);
     }
