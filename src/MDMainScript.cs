@@ -1127,8 +1127,8 @@ public class MDMainScript : MonoBehaviour {
 			{	
 				if(temp[i] != string.Empty)
 				{
-					// Each entry is score,name. A name containing a comma or a pipe would change
-					// how this line splits.
+					// Each entry is score,name. SaveHighScore drops commas and pipes from names, so
+					// every entry splits in two here.
 					string[] temp2 = temp[i].Split(new char[]{","[0]});
 					nameList.Add(temp2[1]);
 					highScoreList.Add(UnityScript.Lang.UnityBuiltins.parseInt(temp2[0].Substring(0, temp2[0].Length))) ;
@@ -1187,7 +1187,7 @@ public class MDMainScript : MonoBehaviour {
 			string def = null;
 			for(int i = 0 ; i < 4 ; i++)
 			{
-				def +=highScoreList[i] + "," + nameList[i];
+				def +=highScoreList[i] + "," + nameList[i].Replace(",", "").Replace("|", "");
 				if(i<3)
 					def += "||";
 			}

@@ -67,7 +67,7 @@ public class RuleTests
         Main.GameOverScreen();
         Assert.Equal("90", Text("GameOverScreen", "GameOver", "BestScore"));
         Assert.Equal(new[] { "90", "40", "40", "30" }, Enumerable.Range(1, 4).Select(i => Text("GameOverScreen", "HighScore", "ScoreText" + i)));
-        Program.Run("type New");
+        Program.Run("type N|e,w");
         Assert.Equal("90,AAA||40,BBB||40,New||30,CCC", PlayerPrefs.GetString("High Score"));
     }
 
