@@ -37,9 +37,8 @@ public class AssetHolderClass : MonoBehaviour {
 			Prefabs =  new Hashtable ();
 		}
 		
-		// A name whose stored value is null counts as free; Add would then throw on the existing
-		// key, so a failed load can't be re-added under that name.
-		if (Prefabs[name] != null)
+		// A name holding null from a failed load is still taken, so it is replaced too.
+		if (Prefabs.ContainsKey(name))
 		{
 			Debug.Log("Prefab's name already taken but will be replaced!");
 			// Resources.Load returns null for a bad path, so a replacement can silently store
@@ -58,7 +57,7 @@ public class AssetHolderClass : MonoBehaviour {
 			Textures =  new Hashtable ();
 		}
 		
-		if (Textures[name] != null)
+		if (Textures.ContainsKey(name))
 		{
 			Debug.Log("Texture's name already taken but will be replaced!");
 			Textures[name] = Resources.Load(path) as Texture;
@@ -87,15 +86,15 @@ public class AssetHolderClass : MonoBehaviour {
 	}
 
 	public virtual Texture GetTextures(string name){
-		return (Texture)Textures[name];
+		return Textures == null ? null : (Texture)Textures[name];
 	}
 
 	public virtual GameObject GetPrefabs(string name){
-		return (GameObject)Prefabs[name];
+		return Prefabs == null ? null : (GameObject)Prefabs[name];
 	}
 
 	public virtual string GetAssets(string name){
-		return (string)Assets[name];
+		return Assets == null ? null : (string)Assets[name];
 	}
 
 	/// <summary>

@@ -48,6 +48,7 @@ public class RuleTests
     public void AssetHolderReplacesATakenNameAndClearKeepsOnlyAssetPaths()
     {
         Host.Reset();
+        Assert.Null(AssetHolderClass.GetTexture("screen"));
         AssetHolderClass.AddPrefabs("screen", "Prefabs/one");
         AssetHolderClass.AddPrefabs("screen", "Prefabs/two");
         Assert.Equal("two", AssetHolderClass.GetPrefab("screen").name);
@@ -55,7 +56,7 @@ public class RuleTests
         AssetHolderClass.AddAssets("path", "Prefabs/two");
         AssetHolderClass.ClearAll();
         Assert.Equal("Prefabs/two", AssetHolderClass.GetAsset("path"));
-        Assert.Throws<NullReferenceException>(() => AssetHolderClass.GetPrefab("screen"));
+        Assert.Null(AssetHolderClass.GetPrefab("screen"));
     }
 
     [Fact]
