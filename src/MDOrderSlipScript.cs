@@ -23,9 +23,9 @@ public class MDOrderSlipScript : MonoBehaviour {
 	
 	public void Deselect() {
 		selected = false;	
-		// Deselect assumes child was assigned; this script never assigns it, so it throws unless
-		// that is done first.
-		child.active = false;
+		// This script never assigns child, so it is hidden only where one was set.
+		if(child)
+			child.active = false;
 	}
 	
 	public bool GetSelected() {

@@ -159,6 +159,8 @@ public class RuleTests
         Boot();
         StartRound();
         AssertSixShownAndSlipsFromThem(2);
+        Slips().First().Deselect();
+        Assert.False(Slips().First().GetSelected());
 
         SetField(Main, "switchMode", 0);
         foreach (MDOrderSlipScript slip in Slips())
