@@ -101,8 +101,7 @@ public class SplashScreensScript : MonoBehaviour {
 		    }
 		    	break;
 		    case FadeStatus.FadeOut:
-				// Alpha falls below zero with no lower clamp; OnGUI reacts while it stays
-				// negative, so this branch runs every frame after the fade.
+				// Alpha falls below zero with no lower clamp; OnGUI then ends the splash.
 				alpha += -fadeSpeed * Time.deltaTime;
 				break;
 		}
@@ -133,7 +132,8 @@ public class SplashScreensScript : MonoBehaviour {
 						Application.LoadLevel(levelToLoad);
 				}
 			}
-			// Runs on every frame once alpha is negative, so the load or destroy is repeated.
+			// The splash removes itself once alpha is negative, so the load or destroy is issued
+			// once.
 			if(alpha < 0){ //the logo is not visible anymore
 				if(splashType == SplashType.FadeOutThenLoadNextLevel ){ //if it has to be loaded the next level after the fade out do it..
 					if(Application.levelCount >=1 && levelToLoad != string.Empty)
@@ -141,6 +141,7 @@ public class SplashScreensScript : MonoBehaviour {
 				}else{ //..otherwise just destroy the old camera
 					Destroy(oldCamGO);
 				}
+				Destroy(gameObject);
 			}
 		}
 	}

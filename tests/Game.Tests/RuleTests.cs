@@ -190,7 +190,7 @@ public class RuleTests
         Assert.InRange(GUI.color.a, 0.1f, 0.9f);
         Assert.True(Find("Main Camera"));
         Until(() => !Find("Main Camera"), 4);
-        Assert.True(Find("Splash"));
+        Assert.False(Find("Splash"));
     }
 
     static GameObject Pop(Type script, string frame)
