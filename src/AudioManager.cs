@@ -374,8 +374,8 @@ print(temp[i].clip.name + "  ::  " + temp[i].time + "  ::  " + temp[i].isPlaying
 		
 		for(int i = 0; i < temp.Count; i++)
 		{
-			// Unlike ReturnClipLength, this checks that the name and the source's clip exist
-			// before comparing names.
+			// Unlike ReturnClipLength, this also checks that the source's clip exists before
+			// comparing names.
 			if(temp[i].isPlaying && 
 			   audioClip[name] != null &&
 			   temp[i].clip &&
@@ -406,6 +406,7 @@ print(temp[i].clip.name + "  ::  " + temp[i].time + "  ::  " + temp[i].isPlaying
 		for(int i = 0; i < temp.Count; i++)
 		{
 			if(temp[i].isPlaying && 
+			   audioClip[name] != null &&
 			   (temp[i].clip as AudioClip).name.Equals((audioClip[name] as AudioClip).name))
 			{
 				return (temp[i].clip as AudioClip).length;
