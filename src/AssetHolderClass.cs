@@ -81,7 +81,7 @@ public class AssetHolderClass : MonoBehaviour {
 		}
 		else
 		{
-			Assets.Add(name, path as string);
+			Assets.Add(name, path);
 		}
 	}
 

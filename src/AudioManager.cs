@@ -121,9 +121,9 @@ public class AudioManager : MonoBehaviour {
 				List<AudioSource> temp = channelAudioSource[channel] as List<AudioSource>;
 				int size = temp.Count;
 				
-				(temp[size - 1] as AudioSource).clip = audioClip[name] as AudioClip;
-				(temp[size - 1] as AudioSource).Play();
-				(temp[size - 1] as AudioSource).loop = loop;
+				temp[size - 1].clip = audioClip[name] as AudioClip;
+				temp[size - 1].Play();
+				temp[size - 1].loop = loop;
 				
 			}
 			else
@@ -379,7 +379,7 @@ print(temp[i].clip.name + "  ::  " + temp[i].time + "  ::  " + temp[i].isPlaying
 			if(temp[i].isPlaying && 
 			   audioClip[name] != null &&
 			   temp[i].clip &&
-			   (temp[i].clip as AudioClip).name.Equals((audioClip[name] as AudioClip).name))
+			   temp[i].clip.name.Equals((audioClip[name] as AudioClip).name))
 			{
 				Debug.Log("Audio checked! " + name + " is playing in channel " + channel);
 				return true;
@@ -407,9 +407,9 @@ print(temp[i].clip.name + "  ::  " + temp[i].time + "  ::  " + temp[i].isPlaying
 		{
 			if(temp[i].isPlaying && 
 			   audioClip[name] != null &&
-			   (temp[i].clip as AudioClip).name.Equals((audioClip[name] as AudioClip).name))
+			   temp[i].clip.name.Equals((audioClip[name] as AudioClip).name))
 			{
-				return (temp[i].clip as AudioClip).length;
+				return temp[i].clip.length;
 			}
 		}
 		

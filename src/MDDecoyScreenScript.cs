@@ -29,7 +29,7 @@ public class MDDecoyScreenScript : MonoBehaviour {
         audioManager.PlayAudio("BGMTitle", "bgm", false, true, true);
         
         // The loading screen keeps itself alive across the level load through DontDestroyOnLoad.
-        var loadingScreen = Instantiate(Resources.Load(AssetHolderClass.GetAsset("LoadingScreen") as string),
+        var loadingScreen = Instantiate(Resources.Load(AssetHolderClass.GetAsset("LoadingScreen")),
                                             new Vector3(0, 0, 10), Quaternion.identity);
         loadingScreen.name = "LoadingScreen";
         

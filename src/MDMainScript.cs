@@ -569,7 +569,7 @@ public class MDMainScript : MonoBehaviour {
 		}
 
 		public virtual void SpawnWaiter (){
-			GameObject go = (GameObject)Instantiate(Resources.Load(AssetHolderClass.GetAsset("Waiter"+UnityScript.Lang.UnityBuiltins.parseInt(Random.Range(1,3)))));
+			GameObject go = (GameObject)Instantiate(Resources.Load(AssetHolderClass.GetAsset("Waiter"+Random.Range(1,3))));
 			go.transform.parent = GameObject.Find("PlayScreen").transform;
 			go.transform.position = new Vector3(300,100,600);
 			go.name = "Waiter";
@@ -585,13 +585,13 @@ public class MDMainScript : MonoBehaviour {
 		public virtual void SpawnPatient (){
 			randomPatient = Random.Range(1,3);
 			
-			GameObject go = (GameObject)Instantiate(Resources.Load(AssetHolderClass.GetAsset("Patient"+UnityScript.Lang.UnityBuiltins.parseInt(randomPatient))));
+			GameObject go = (GameObject)Instantiate(Resources.Load(AssetHolderClass.GetAsset("Patient"+randomPatient)));
 			go.transform.parent = GameObject.Find("PlayScreen").transform;
 			go.name = "Patient";
 		}
 		
 		public virtual void FollowUpSpawnPatient(){
-			GameObject go = (GameObject)Instantiate(Resources.Load(AssetHolderClass.GetAsset("Patient"+UnityScript.Lang.UnityBuiltins.parseInt(randomPatient))));
+			GameObject go = (GameObject)Instantiate(Resources.Load(AssetHolderClass.GetAsset("Patient"+randomPatient)));
 			go.transform.parent = GameObject.Find("PlayScreen").transform;
 			go.name = "Patient";
 		}
@@ -655,7 +655,7 @@ public class MDMainScript : MonoBehaviour {
 			if(p == 2)
 				go.transform.position = new Vector3(-90,230,300);
 			else
-				go.transform.position = new Vector3(-390,0+(p*230),300);
+				go.transform.position = new Vector3(-390,p*230,300);
 			
 			iTween.ShakePosition(go,iTween.Hash(
 				"x",50,
@@ -743,7 +743,7 @@ public class MDMainScript : MonoBehaviour {
 			score += scoreToAdd;
 			scoreToAdd = 0;
 			
-			GameObject.Find("PlayScreen").transform.Find("ScoreText").GetComponent<exSpriteFont>().text = ((score)).ToString("f0");
+			GameObject.Find("PlayScreen").transform.Find("ScoreText").GetComponent<exSpriteFont>().text = score.ToString("f0");
 			
 			// The timer sound is stopped only once the bonus has lifted the clock above 10
 			// seconds.
@@ -826,7 +826,7 @@ public class MDMainScript : MonoBehaviour {
 					
 					yield return null;
 					
-					audioManager.PlayAudio("SFXSuccess"+UnityScript.Lang.UnityBuiltins.parseInt(Random.Range(1,3)),"sfx",false,false,true);
+					audioManager.PlayAudio("SFXSuccess"+Random.Range(1,3),"sfx",false,false,true);
 					GameObject.FindGameObjectWithTag("Nurse").SendMessage("SuccessNurse") ;
 					GameObject.FindGameObjectWithTag("Patient").SendMessage("SuccessPatient") ;
 					GameObject.FindGameObjectWithTag("Doctor").SendMessage("SuccessDoctor") ;
@@ -866,7 +866,7 @@ public class MDMainScript : MonoBehaviour {
 					
 					yield return null;
 					
-					audioManager.PlayAudio("SFXSuccess"+UnityScript.Lang.UnityBuiltins.parseInt(Random.Range(1,3)),"sfx",false,false,true);
+					audioManager.PlayAudio("SFXSuccess"+Random.Range(1,3),"sfx",false,false,true);
 					// Play is left while the success animation runs, which stops the countdown for
 					// that second.
 					GameState = Status.Shuffling;
@@ -1079,7 +1079,7 @@ public class MDMainScript : MonoBehaviour {
 				servingGOList[0].transform.localPosition = new Vector3(18.66035f,-68.4223f,-1);
 			else if(a==2)
 			{
-				servingGOList[0].transform.localPosition = new Vector3((-22.82999f),(-68.4223f),-1);
+				servingGOList[0].transform.localPosition = new Vector3(-22.82999f,-68.4223f,-1);
 				servingGOList[1].transform.localPosition = new Vector3(59.08013f,-68.4223f,-1);
 				
 			}
@@ -1119,19 +1119,19 @@ public class MDMainScript : MonoBehaviour {
 				PlayerPrefs.SetString("High Score",def);
 			}
 			
-			// Only the first character of || is used as the separator, so each || leaves an empty
+			// The split is on a single |, so each || between entries leaves an empty
 			// piece. For example, 0,MMD||5,AB becomes 0,MMD, an empty string and 5,AB, and the
 			// empty check skips the middle one.
-			string[] temp = PlayerPrefs.GetString("High Score").Split(new char[]{"||"[0]});
+			string[] temp = PlayerPrefs.GetString("High Score").Split(new char[]{'|'});
 			for(int i = 0 ; i < temp.Length ; i++)
 			{	
 				if(temp[i] != string.Empty)
 				{
 					// Each entry is score,name. SaveHighScore drops commas and pipes from names, so
 					// every entry splits in two here.
-					string[] temp2 = temp[i].Split(new char[]{","[0]});
+					string[] temp2 = temp[i].Split(new char[]{','});
 					nameList.Add(temp2[1]);
-					highScoreList.Add(UnityScript.Lang.UnityBuiltins.parseInt(temp2[0].Substring(0, temp2[0].Length))) ;
+					highScoreList.Add(UnityScript.Lang.UnityBuiltins.parseInt(temp2[0])) ;
 				}
 			}
 		}
@@ -1355,7 +1355,7 @@ public class MDMainScript : MonoBehaviour {
 			}
 
 			tempGO[0].transform.position = new Vector3(-423.5f,tempGO[0].transform.position.y,tempGO[0].transform.position.z);
-			tempGO[1].transform.position =new Vector3((-283),tempGO[1].transform.position.y,tempGO[1].transform.position.z);
+			tempGO[1].transform.position =new Vector3(-283,tempGO[1].transform.position.y,tempGO[1].transform.position.z);
 			tempGO[2].transform.position =new Vector3(-140f,tempGO[2].transform.position.y,tempGO[2].transform.position.z);
 			tempGO[3].transform.position =new Vector3(-1.5f,tempGO[3].transform.position.y,tempGO[3].transform.position.z);
 			tempGO[4].transform.position =new Vector3(140.9345f,tempGO[4].transform.position.y,tempGO[4].transform.position.z);
@@ -1399,7 +1399,7 @@ public class MDMainScript : MonoBehaviour {
 
 		public virtual void AddCash ( int c  ){
 			score = score + c;
-			GameObject.Find("PlayScreen").transform.Find("ScoreText").GetComponent<exSpriteFont>().text = ((score)).ToString("f0");
+			GameObject.Find("PlayScreen").transform.Find("ScoreText").GetComponent<exSpriteFont>().text = score.ToString("f0");
 		}
 
 		public static void RandomizeBuiltinArray ( List<int> arr  ){

@@ -63,15 +63,15 @@ public class MDOrderSlipScript : MonoBehaviour {
 	/// </summary>
 	public void ArrangeOnOrder () {
 		if(orderGOList.Count == 1) 
-			orderGOList[0].transform.localPosition = new Vector3(0, (-39.05219f), -1); 
+			orderGOList[0].transform.localPosition = new Vector3(0, -39.05219f, -1); 
 		else if(orderGOList.Count == 2) {
-			orderGOList[0].transform.localPosition = new Vector3(-50, (-39.05219f), -1); 
-			orderGOList[1].transform.localPosition = new Vector3(50, (-39.05219f), -1); 
+			orderGOList[0].transform.localPosition = new Vector3(-50, -39.05219f, -1); 
+			orderGOList[1].transform.localPosition = new Vector3(50, -39.05219f, -1); 
 		}
 		else if(orderGOList.Count == 3) {
-			orderGOList[0].transform.localPosition = new Vector3(0, (-11.08038f), -1); 
-			orderGOList[1].transform.localPosition = new Vector3(-50, (-60.54041f), -2);	
-			orderGOList[2].transform.localPosition = new Vector3(50, (-60.54041f), -2);
+			orderGOList[0].transform.localPosition = new Vector3(0, -11.08038f, -1); 
+			orderGOList[1].transform.localPosition = new Vector3(-50, -60.54041f, -2);	
+			orderGOList[2].transform.localPosition = new Vector3(50, -60.54041f, -2);
 		}
 		else if(orderGOList.Count == 4) {
 			orderGOList[0].transform.localPosition = new Vector3(50, -10, -1); 

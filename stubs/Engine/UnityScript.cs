@@ -20,8 +20,6 @@ namespace UnityScript.Lang
 
     public static class UnityBuiltins
     {
-        public static int parseInt(int value) { return value; }
-
         public static int parseInt(string value) { return int.Parse(value); }
     }
 }
