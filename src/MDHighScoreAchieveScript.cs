@@ -46,7 +46,7 @@ public class MDHighScoreAchieveScript : MonoBehaviour {
     public void Update(){
         // Blinks only once more than half a second has built up, so the colour flips about twice a
         // second.
-        if (!stopBlink && !(timer <= 0.5f)){
+        if (!stopBlink && timer > 0.5f){
             if(red){
                 BlinkYellow();
                 red = false;

@@ -137,7 +137,7 @@ public class MDMainScript : MonoBehaviour {
 			// Reward can add time past the limit, so the remaining time is capped at TimeLimit
 			// here. For example, with a limit of 60 and 60 seconds left, a reward of 1 still
 			// leaves 60.
-			if(!(time <= TimeLimit))
+			if(time > TimeLimit)
 			{
 				time = TimeLimit;
 			}
@@ -148,7 +148,7 @@ public class MDMainScript : MonoBehaviour {
 			// 35, and fast above 0 up to 10. Each flag lets its band's sound and timer message
 			// fire once when the band is entered. Clearing the other two flags lets a band fire
 			// again if bonus time moves the timer back into it.
-			if(animateOnce == 0 && !(time >= 35) && !(time <= 10))
+			if(animateOnce == 0 && time < 35 && time > 10)
 			{
 				GameObject.FindGameObjectWithTag("Timer").SendMessage("AfterTwentySecs") ;
 				audioManager.StopAudio("SFXSlowBeat","sfx2");
@@ -159,7 +159,7 @@ public class MDMainScript : MonoBehaviour {
 				animateOnceAgain = 0;
 				animateBack = 0;
 			}
-			if(animateOnceAgain == 0 && !(time > 10) && !(time <= 0))
+			if(animateOnceAgain == 0 && time <= 10 && time > 0)
 			{
 				GameObject.FindGameObjectWithTag("Timer").SendMessage("AfterFortySecs") ;
 				audioManager.StopAudio("SFXMediumBeat","sfx3");
@@ -172,7 +172,7 @@ public class MDMainScript : MonoBehaviour {
 	
 			// This band also fires on the first frame of play, because all three flags start at 0
 			// and the time starts at TimeLimit.
-			if(animateBack == 0 && !(time < 35))
+			if(animateBack == 0 && time >= 35)
 			{
 				GameObject.FindGameObjectWithTag("Timer").SendMessage("Start") ;
 				audioManager.StopAudio("SFXMediumBeat","sfx3");
@@ -187,7 +187,7 @@ public class MDMainScript : MonoBehaviour {
 			
 			// Nothing here changes GameState. TimesUpScreen sets it to GameOver, which stops
 			// PlayUpdate from running again next frame and starting a second game-over sequence.
-			if(!(time > 0))
+			if(time <= 0)
 			{
 				
 				audioManager.StopChannel("amb");

@@ -27,7 +27,7 @@ public class MDMoreGamesScript : MonoBehaviour {
         timer += Time.deltaTime;
         // Subtracting 2 instead of zeroing keeps any overshoot, so swaps stay on a two-second
         // rhythm.
-        if (!(timer <= 2)){
+        if (timer > 2){
             timer-=2;            
             SwapTexture();
         }
