@@ -278,9 +278,8 @@ print(temp[i].clip.name + "  ::  " + temp[i].time + "  ::  " + temp[i].isPlaying
 	}
 
 	public virtual void ResumeAllChannel () {
-		Component[] temp;
 		// Covers every AudioSource on this object, including ones not tracked in any channel.
-		temp = gameObject.GetComponents(typeof(AudioSource));
+		Component[] temp = gameObject.GetComponents(typeof(AudioSource));
 		
 		foreach(AudioSource i in temp)
 		{
@@ -334,8 +333,7 @@ print(temp[i].clip.name + "  ::  " + temp[i].time + "  ::  " + temp[i].isPlaying
 	}
 
 	public virtual void ClearAll () {
-		Component[] temp;
-		temp = gameObject.GetComponents(typeof(AudioSource));
+		Component[] temp = gameObject.GetComponents(typeof(AudioSource));
 		
 		foreach(AudioSource i in temp)
 		{

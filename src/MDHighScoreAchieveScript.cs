@@ -73,54 +73,48 @@ public class MDHighScoreAchieveScript : MonoBehaviour {
         Color c = userName.botColor;
         c.r = r;
         userName.botColor = c;
-        int rT = r;
         Color cT = userName.topColor;
-        cT.r = rT;
+        cT.r = r;
         userName.topColor = cT;
 
         int g = 255;
         Color c2 = userName.botColor;
         c2.g = g;
         userName.botColor = c2;
-        int gT = g;
         Color cT2 = userName.topColor;
-        cT2.g = gT;
+        cT2.g = g;
         userName.topColor = cT2;
 
         int b = 0;
         Color c3 = userName.botColor;
         c3.b = b;
         userName.botColor = c3;
-        int bT = b;
         Color cT3 = userName.topColor;
-        cT3.b = bT;
+        cT3.b = b;
         userName.topColor = cT3;
         
         int r2 = 255;
         Color c12 = score.botColor;
         c12.r = r2;
         score.botColor = c12;
-        int rT2 = r2;
         Color cT12 = score.topColor;
-        cT12.r = rT2;
+        cT12.r = r2;
         score.topColor = cT12;
 
         int g2 = 255;
         Color c22 = score.botColor;
         c22.g = g2;
         score.botColor = c22;
-        int gT2 = g2;
         Color cT22 = score.topColor;
-        cT22.g = gT2;
+        cT22.g = g2;
         score.topColor = cT22;
 
         int b2 = 0;
         Color c32 = score.botColor;
         c32.b = b2;
         score.botColor = c32;
-        int bT2 = b2;
         Color cT32 = score.topColor;
-        cT32.b = bT2;
+        cT32.b = b2;
         score.topColor = cT32;
     }
     
@@ -133,54 +127,48 @@ public class MDHighScoreAchieveScript : MonoBehaviour {
         Color c = userName.botColor;
         c.r = r;
         userName.botColor = c;
-        int rT = r;
         Color cT = userName.topColor;
-        cT.r = rT;
+        cT.r = r;
         userName.topColor = cT;
 
         int g = 0;
         Color c2 = userName.botColor;
         c2.g = g;
         userName.botColor = c2;
-        int gT = g;
         Color cT2 = userName.topColor;
-        cT2.g = gT;
+        cT2.g = g;
         userName.topColor = cT2;
 
         int b = 0;
         Color c3 = userName.botColor;
         c3.b = b;
         userName.botColor = c3;
-        int bT = b;
         Color cT3 = userName.topColor;
-        cT3.b = bT;
+        cT3.b = b;
         userName.topColor = cT3;
         
         int r2 = 255;
         Color c12 = score.botColor;
         c12.r = r2;
         score.botColor = c12;
-        int rT2 = r2;
         Color cT12 = score.topColor;
-        cT12.r = rT2;
+        cT12.r = r2;
         score.topColor = cT12;
 
         int g2 = 0;
         Color c22 = score.botColor;
         c22.g = g2;
         score.botColor = c22;
-        int gT2 = g2;
         Color cT22 = score.topColor;
-        cT22.g = gT2;
+        cT22.g = g2;
         score.topColor = cT22;
 
         int b2 = 0;
         Color c32 = score.botColor;
         c32.b = b2;
         score.botColor = c32;
-        int bT2 = b2;
         Color cT32 = score.topColor;
-        cT32.b = bT2;
+        cT32.b = b2;
         score.topColor = cT32;
     }
 
@@ -194,54 +182,48 @@ public class MDHighScoreAchieveScript : MonoBehaviour {
         Color c = userName.botColor;
         c.r = r;
         userName.botColor = c;
-        int rT = r;
         Color cT = userName.topColor;
-        cT.r = rT;
+        cT.r = r;
         userName.topColor = cT;
 
         int g = 0;
         Color c2 = userName.botColor;
         c2.g = g;
         userName.botColor = c2;
-        int gT = g;
         Color cT2 = userName.topColor;
-        cT2.g = gT;
+        cT2.g = g;
         userName.topColor = cT2;
 
         int b = 0;
         Color c3 = userName.botColor;
         c3.b = b;
         userName.botColor = c3;
-        int bT = b;
         Color cT3 = userName.topColor;
-        cT3.b = bT;
+        cT3.b = b;
         userName.topColor = cT3;
         
         int r2 = 255;
         Color c12 = score.botColor;
         c12.r = r2;
         score.botColor = c12;
-        int rT2 = r2;
         Color cT12 = score.topColor;
-        cT12.r = rT2;
+        cT12.r = r2;
         score.topColor = cT12;
 
         int g2 = 0;
         Color c22 = score.botColor;
         c22.g = g2;
         score.botColor = c22;
-        int gT2 = g2;
         Color cT22 = score.topColor;
-        cT22.g = gT2;
+        cT22.g = g2;
         score.topColor = cT22;
 
         int b2 = 0;
         Color c32 = score.botColor;
         c32.b = b2;
         score.botColor = c32;
-        int bT2 = b2;
         Color cT32 = score.topColor;
-        cT32.b = bT2;
+        cT32.b = b2;
         score.topColor = cT32;
         
         // Deactivating the object also stops Update, so the blink cannot resume afterwards.

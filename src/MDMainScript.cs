@@ -551,13 +551,12 @@ public class MDMainScript : MonoBehaviour {
 			
 			Min = 1;
 			Max = 4;
-			int num = 3;
 			
 			// Each character is a slip position. Drawing without replacement puts the three slips
 			// on three different positions, 0, 1 and 2, in random order.
 			string s = "012" ;
 			
-			for(int i=0; i < num; i++)
+			for(int i=0; i < 3; i++)
 			{
 				int ran = Random.Range(0,s.Length);
 				int rand = UnityScript.Lang.UnityBuiltins.parseInt(s.Substring(ran,1));
@@ -1258,7 +1257,6 @@ public class MDMainScript : MonoBehaviour {
 		public virtual GameObject RayCastResult ( Vector2 position  ){
 			Ray r = Camera.main.ScreenPointToRay((Vector3)position)  ;
 			RaycastHit info;
-			info = new RaycastHit();
 			
 			// Only colliders within 1000 units along the camera ray count as hits.
 			return (Physics.Raycast(r,out info,1000f) ? info.collider.gameObject : null) ;
