@@ -11,7 +11,7 @@ public class MDAYSNoButtonScript : ButtonEvent
 		renderer.enabled = false;
 	}
 
-	public virtual void OnMouseUp()
+	public override void OnMouseUp()
 	{
 		index = sp.atlas.GetIndexByName(ButtonUp);
 		sp.SetSprite(sp.atlas, index, false);
