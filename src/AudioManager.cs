@@ -247,17 +247,17 @@ public class AudioManager : MonoBehaviour {
 	public virtual void StopAllChannel (bool stop) {
 		// Keys are copied first so StopChannel runs over a snapshot of the table, not the table
 		// itself.
-		List<string> channel = new List<string>();
+		List<string> channels = new List<string>();
 		
-		// Copy all the channel into channel
-		foreach(DictionaryEntry list in channelAudioSource)
+		// Copy all the channel names into channels
+		foreach(DictionaryEntry entry in channelAudioSource)
 		{
-			channel.Add(list.Key as string);
+			channels.Add(entry.Key as string);
 		}
 		
-		for(int i = 0; i < channel.Count; i++)
+		for(int i = 0; i < channels.Count; i++)
 		{
-			StopChannel(channel[i], stop);
+			StopChannel(channels[i], stop);
 		}
 	}
 
@@ -281,11 +281,11 @@ print(temp[i].clip.name + "  ::  " + temp[i].time + "  ::  " + temp[i].isPlaying
 		// Covers every AudioSource on this object, including ones not tracked in any channel.
 		Component[] temp = gameObject.GetComponents(typeof(AudioSource));
 		
-		foreach(AudioSource i in temp)
+		foreach(AudioSource source in temp)
 		{
-			if(!i.isPlaying && i.time > 0)
+			if(!source.isPlaying && source.time > 0)
 			{
-				i.Play((ulong)i.time);
+				source.Play((ulong)source.time);
 			}
 		}
 	}
@@ -318,26 +318,26 @@ print(temp[i].clip.name + "  ::  " + temp[i].time + "  ::  " + temp[i].isPlaying
 	public virtual void RemoveAllChannel (){
 		// Copied first because RemoveChannel deletes from channelAudioSource, which can't change
 		// while it is enumerated.
-		List<string> channel = new List<string>();
+		List<string> channels = new List<string>();
 		
-		// Copy all the channel into channel
-		foreach(DictionaryEntry list in channelAudioSource)
+		// Copy all the channel names into channels
+		foreach(DictionaryEntry entry in channelAudioSource)
 		{
-			channel.Add(list.Key as string);
+			channels.Add(entry.Key as string);
 		}
 		
-		for(int i = 0; i < channel.Count; i++)
+		for(int i = 0; i < channels.Count; i++)
 		{
-			RemoveChannel(channel[i]);
+			RemoveChannel(channels[i]);
 		}
 	}
 
 	public virtual void ClearAll () {
 		Component[] temp = gameObject.GetComponents(typeof(AudioSource));
 		
-		foreach(AudioSource i in temp)
+		foreach(AudioSource source in temp)
 		{
-			UnityEngine.Object.Destroy(i);
+			UnityEngine.Object.Destroy(source);
 		}
 		
 		audioSource.Clear();

@@ -15,25 +15,25 @@ public class MDCatPopScript : MonoBehaviour {
 		// Random.Range with int arguments excludes the maximum, so this gives 0 or 1 with even
 		// odds.
 		int rand = Random.Range(0,2);
-		int rand2;
+		int x;
 		
 		if(rand == 0){
 			// move to left
-			rand2 = -155;
+			x = -155;
 		}else{
 			// move to right
-			rand2 = 180;
+			x = 180;
 		}
 		
-		int rand3 = Random.Range(0,2);
+		int type = Random.Range(0,2);
 		// Each kind has an even chance; cash keeps the prefab's own sprite.
-		if(rand3 == 0) cash = true;
+		if(type == 0) cash = true;
 		else cash = false;
 		
 		SetTexture();
 		
 		// Starts off-screen at y -250 and rises to -70 in half a second.
-		this.transform.position = new Vector3(rand2,-250,500);
+		this.transform.position = new Vector3(x,-250,500);
 		iTween.MoveTo(this.gameObject, iTween.Hash("y",-70, "time",0.5f, "oncomplete", "Complete"));
 	}
 	
