@@ -494,11 +494,11 @@ public class MDMainScript : MonoBehaviour {
 
 		public virtual void PlayGame (){
 			
-			GameObject[] os = GameObject.FindGameObjectsWithTag("OrderSlip");
+			GameObject[] orderSlips = GameObject.FindGameObjectsWithTag("OrderSlip");
 			// The order slips are re-enabled one by one here as well as through ToggleCollider
 			// below.
-			foreach(GameObject ua in os)
-				ua.transform.collider.enabled = true;
+			foreach(GameObject slip in orderSlips)
+				slip.transform.collider.enabled = true;
 			
 			GameObject.Find("PlayScreen").transform.Find("PauseUI").collider.enabled = true;
 			GameState = Status.Play;
@@ -559,8 +559,8 @@ public class MDMainScript : MonoBehaviour {
 			for(int i=0; i < 3; i++)
 			{
 				int ran = Random.Range(0,s.Length);
-				int rand = UnityScript.Lang.UnityBuiltins.parseInt(s.Substring(ran,1));
-				SpawnOrder(rand);
+				int slot = UnityScript.Lang.UnityBuiltins.parseInt(s.Substring(ran,1));
+				SpawnOrder(slot);
 
 				// The used position is removed, so the next draw picks from the positions left.
 				s = s.Remove(ran,1);
@@ -643,18 +643,18 @@ public class MDMainScript : MonoBehaviour {
 				Destroy(orderSlips[a]);
 		}
 
-		public virtual void SpawnOrder ( int p  ){
+		public virtual void SpawnOrder ( int slot  ){
 			GameObject go = (GameObject)Instantiate(Resources.Load(AssetHolderClass.GetAsset("OrderPaper")));
 			go.transform.parent = GameObject.Find("PlayScreen").transform;
 			
-			print("Spawn Order : "+p);
+			print("Spawn Order : "+slot);
 			
 			// Positions 0 and 1 stack in the left column at y 0 and y 230. Position 2 sits at x
 			// -90, beside the top slip.
-			if(p == 2)
+			if(slot == 2)
 				go.transform.position = new Vector3(-90,230,300);
 			else
-				go.transform.position = new Vector3(-390,p*230,300);
+				go.transform.position = new Vector3(-390,slot*230,300);
 			
 			iTween.ShakePosition(go,iTween.Hash(
 				"x",50,
@@ -682,7 +682,7 @@ public class MDMainScript : MonoBehaviour {
 				
 				for(int a = 0;a<orderSlipList.Length;a++)
 				{
-					bool b = false;
+					bool mismatch = false;
 					
 					UnityScript.Lang.Array oList =(UnityScript.Lang.Array)(System.Array)orderSlipList[a].GetComponent<MDOrderSlipScript>().GetOrderList().ToArray() ;
 					
@@ -696,12 +696,12 @@ public class MDMainScript : MonoBehaviour {
 							
 							if(!orderList[c].Equals(oList[c])) 
 							{
-								b = true ;
+								mismatch = true ;
 								break;
 							}
 						}
 						
-						if(!b)
+						if(!mismatch)
 						{
 							
 							GameObject.Find("BellButton").SendMessage("Deliver") ;
@@ -733,10 +733,10 @@ public class MDMainScript : MonoBehaviour {
 			}
 		}
 
-		public virtual void Reward ( int a  , int b  ){
+		public virtual void Reward ( int seconds  , int points  ){
 			
-			time+=a;
-			score+=b;
+			time+=seconds;
+			score+=points;
 			// scoreToAdd builds up through SetScoreToAdd and is paid out only on a reward. It is
 			// cleared when a doctor spawns and when the plate is thrown.
 			score += scoreToAdd;
@@ -753,12 +753,12 @@ public class MDMainScript : MonoBehaviour {
 			}
 		}
 		
-		public virtual IEnumerator Penalty (int a  ){
-			time-=a;
+		public virtual IEnumerator Penalty (int seconds  ){
+			time-=seconds;
 			
 			// A penalty of 3 ends the round at once. Setting the time to 0 lets the next
 			// PlayUpdate call start TimesUpScreen, which reads WhichEnding 1.
-			if(a == 3)
+			if(seconds == 3)
 			{
 				audioManager.PlayAudio("WaiterGoAway","sfx",false,false,true);
 				time = 0;
@@ -795,11 +795,11 @@ public class MDMainScript : MonoBehaviour {
 			// search below.
 			yield return null;
 			
-			GameObject[] os = GameObject.FindGameObjectsWithTag("OrderSlip");
+			GameObject[] orderSlips = GameObject.FindGameObjectsWithTag("OrderSlip");
 			
 			// Nothing more happens until the last slip is cleared. Each full set of slips is worth
 			// one second and 100 points.
-			if(   os.Length == 0)
+			if(   orderSlips.Length == 0)
 			{
 				if(switchMode <= 0)
 				{
@@ -936,9 +936,9 @@ public class MDMainScript : MonoBehaviour {
 			servingGOList.Clear();
 		}
 
-		public virtual void SetBGM ( bool b  ){
-			bgm = b;
-			if(!b)
+		public virtual void SetBGM ( bool on  ){
+			bgm = on;
+			if(!on)
 			{
 				// The volume levels are the same in both branches. Only the flag passed to the
 				// channel changes.
@@ -952,11 +952,11 @@ public class MDMainScript : MonoBehaviour {
 			}
 		}
 
-		public virtual void SetSFX ( bool b  ){
-			sfx = b;
+		public virtual void SetSFX ( bool on  ){
+			sfx = on;
 			// Each channel keeps its own fixed volume, with the heartbeat loops on sfx2 to sfx4
 			// much quieter than sfx.
-			if(!b)
+			if(!on)
 			{
 				audioManager.EditChannel("sfx",true,1);
 				audioManager.EditChannel("sfx2",true,0.18f);
@@ -1073,22 +1073,22 @@ public class MDMainScript : MonoBehaviour {
 		public virtual void ArrangeOnPlate (){
 			// The layout depends on the count. Three and four items add a second row at y -11,
 			// with the front row pushed to z -2 so it draws in front.
-			int a = servingList.Count;
-			if(a==1)
+			int count = servingList.Count;
+			if(count==1)
 				servingGOList[0].transform.localPosition = new Vector3(18.66035f,-68.4223f,-1);
-			else if(a==2)
+			else if(count==2)
 			{
 				servingGOList[0].transform.localPosition = new Vector3(-22.82999f,-68.4223f,-1);
 				servingGOList[1].transform.localPosition = new Vector3(59.08013f,-68.4223f,-1);
 				
 			}
-			else if(a == 3)
+			else if(count == 3)
 			{
 				servingGOList[0].transform.localPosition = new Vector3(-22.82999f,-68.4223f,-2);
 				servingGOList[1].transform.localPosition = new Vector3(59.08013f,-68.4223f,-2);
 				servingGOList[2].transform.localPosition = new Vector3(18.69111f,-11,-1);
 			}
-			else if(a == 4)
+			else if(count == 4)
 			{
 				servingGOList[0].transform.localPosition = new Vector3(-22.82999f,-68.4223f,-2);
 				servingGOList[1].transform.localPosition = new Vector3(59.08013f,-68.4223f,-2);
@@ -1137,9 +1137,9 @@ public class MDMainScript : MonoBehaviour {
 
 		public virtual void UpdateHighScore (){
 			
-			GameObject gameo = GameObject.Find("GameOverScreen").transform.Find("GameOver").transform.Find("Collider").gameObject;
+			GameObject nameEntry = GameObject.Find("GameOverScreen").transform.Find("GameOver").transform.Find("Collider").gameObject;
 			
-			gameo.active = false;
+			nameEntry.active = false;
 			bool highScoreAchieved = false;
 			for(int i = 0 ; i < 4 ; i ++)
 			{
@@ -1160,10 +1160,10 @@ public class MDMainScript : MonoBehaviour {
 					nameList.RemoveAt(4);
 					highScoreList.RemoveAt(4);
 					
-					gameo.GetComponent<MDHighScoreAchieveScript>().SetName(GameObject.Find("GameOverScreen").transform.Find("HighScore").transform.Find("NameText"+(i+1)).GetComponent<exSpriteFont>());
-					gameo.GetComponent<MDHighScoreAchieveScript>().SetScore(GameObject.Find("GameOverScreen").transform.Find("HighScore").transform.Find("ScoreText"+(i+1)).GetComponent<exSpriteFont>());
+					nameEntry.GetComponent<MDHighScoreAchieveScript>().SetName(GameObject.Find("GameOverScreen").transform.Find("HighScore").transform.Find("NameText"+(i+1)).GetComponent<exSpriteFont>());
+					nameEntry.GetComponent<MDHighScoreAchieveScript>().SetScore(GameObject.Find("GameOverScreen").transform.Find("HighScore").transform.Find("ScoreText"+(i+1)).GetComponent<exSpriteFont>());
 					
-					gameo.active = true;
+					nameEntry.active = true;
 					StartCoroutine(PromptKeyboard(GameObject.Find("GameOverScreen").transform.Find("HighScore").transform.Find("NameText"+(i+1)).GetComponent<exSpriteFont>()));
 					// Only the first, highest slot the score beats is taken.
 					break;
@@ -1262,14 +1262,14 @@ public class MDMainScript : MonoBehaviour {
 			return (Physics.Raycast(r,out info,1000f) ? info.collider.gameObject : null) ;
 		}
 
-		public virtual void ToggleCollider ( GameObject go , bool b  ){
+		public virtual void ToggleCollider ( GameObject go , bool enable  ){
 			// Only direct children are changed. Colliders deeper in the hierarchy and on the root
 			// itself keep their state.
 			foreach(Transform t in go.transform)
 			{
 				if(t.gameObject.collider)
 				{
-					t.gameObject.collider.enabled = b;
+					t.gameObject.collider.enabled = enable;
 				}
 			}
 		}
@@ -1286,16 +1286,16 @@ public class MDMainScript : MonoBehaviour {
 			GameObject.FindGameObjectWithTag("DeliverFood").collider.enabled = value;
 			
 			GameObject[] orderPapers = GameObject.FindGameObjectsWithTag("OrderFood");
-			foreach(GameObject ua in orderPapers)
-				ua.collider.enabled = value;
+			foreach(GameObject paper in orderPapers)
+				paper.collider.enabled = value;
 		}
 
-		public virtual void SetSelectedOrder ( List<int> a  ){
-			selectedServingList = a;
+		public virtual void SetSelectedOrder ( List<int> order  ){
+			selectedServingList = order;
 		}
 
-		public virtual void SetScoreToAdd ( int a  ){
-			scoreToAdd += a;
+		public virtual void SetScoreToAdd ( int points  ){
+			scoreToAdd += points;
 		}
 
 		public virtual void PlayAudio ( string s  ){
@@ -1306,11 +1306,11 @@ public class MDMainScript : MonoBehaviour {
 				AssetHolderClass.ClearAll();
 		}
 
-		public virtual IEnumerator ShuffleFood ( bool boo  ){
+		public virtual IEnumerator ShuffleFood ( bool animated  ){
 			
 			// pauseUI is only looked up in the animated path, and only that path uses it.
 			GameObject pauseUI = null;
-			if(boo)
+			if(animated)
 			{
 				audioManager.PlayAudio("Switch","sfx");
 				ToggleCollider(GameObject.Find("PlayScreen"),false);
@@ -1333,38 +1333,38 @@ public class MDMainScript : MonoBehaviour {
 			// The tool holder must hold at least 12 objects. The first six after shuffling are
 			// shown and moved into the six fixed x slots, and the rest are hidden.
 			GameObject[] food = GameObject.Find("PlayScreen").GetComponent<MDFoodHolderScript>().Food ;
-			List<int> ran = new List<int>();
+			List<int> indexes = new List<int>();
 			
 			for(int i=0; i <12;i++)
-				ran.Add(i);
+				indexes.Add(i);
 				
-			RandomizeBuiltinArray(ran);
-			GameObject[] tempGO = new GameObject[12];
+			RandomizeList(indexes);
+			GameObject[] shuffled = new GameObject[12];
 
 			for(int i =0 ; i < 12;i++)
 			{
-				tempGO[i] = food[ran[i]];
+				shuffled[i] = food[indexes[i]];
 				
 				
 				if(i > 5)
-					tempGO[i].active = false;
+					shuffled[i].active = false;
 				else 
-					tempGO[i].active = true;
+					shuffled[i].active = true;
 			}
 
-			tempGO[0].transform.position = new Vector3(-423.5f,tempGO[0].transform.position.y,tempGO[0].transform.position.z);
-			tempGO[1].transform.position =new Vector3(-283,tempGO[1].transform.position.y,tempGO[1].transform.position.z);
-			tempGO[2].transform.position =new Vector3(-140f,tempGO[2].transform.position.y,tempGO[2].transform.position.z);
-			tempGO[3].transform.position =new Vector3(-1.5f,tempGO[3].transform.position.y,tempGO[3].transform.position.z);
-			tempGO[4].transform.position =new Vector3(140.9345f,tempGO[4].transform.position.y,tempGO[4].transform.position.z);
-			tempGO[5].transform.position =new Vector3(281.1343f,tempGO[5].transform.position.y,tempGO[5].transform.position.z);
+			shuffled[0].transform.position = new Vector3(-423.5f,shuffled[0].transform.position.y,shuffled[0].transform.position.z);
+			shuffled[1].transform.position =new Vector3(-283,shuffled[1].transform.position.y,shuffled[1].transform.position.z);
+			shuffled[2].transform.position =new Vector3(-140f,shuffled[2].transform.position.y,shuffled[2].transform.position.z);
+			shuffled[3].transform.position =new Vector3(-1.5f,shuffled[3].transform.position.y,shuffled[3].transform.position.z);
+			shuffled[4].transform.position =new Vector3(140.9345f,shuffled[4].transform.position.y,shuffled[4].transform.position.z);
+			shuffled[5].transform.position =new Vector3(281.1343f,shuffled[5].transform.position.y,shuffled[5].transform.position.z);
 
 			
 			// The shuffled order is written back, so index 0 to 5 in Food always names the visible
 			// tools.
-			GameObject.Find("PlayScreen").GetComponent<MDFoodHolderScript>().Food = tempGO;
+			GameObject.Find("PlayScreen").GetComponent<MDFoodHolderScript>().Food = shuffled;
 			
-			if(boo)
+			if(animated)
 			{
 				iTween.ValueTo(coverBar,iTween.Hash(
 							"from",1,
@@ -1400,15 +1400,15 @@ public class MDMainScript : MonoBehaviour {
 			GameObject.Find("PlayScreen").transform.Find("ScoreText").GetComponent<exSpriteFont>().text = score.ToString("f0");
 		}
 
-		public static void RandomizeBuiltinArray ( List<int> arr  ){
+		public static void RandomizeList ( List<int> list  ){
 				// j is drawn from 0 to i-1 because the upper bound is excluded, so each slot i is
 				// always swapped with an earlier one.
-				for (int i = arr.Count - 1; i > 0; i--)
+				for (int i = list.Count - 1; i > 0; i--)
 				{
 					int j = Random.Range(0, i);
-					int tmp = arr[i];
-					arr[i] = arr[j];
-					arr[j] = tmp;
+					int tmp = list[i];
+					list[i] = list[j];
+					list[j] = tmp;
 				}
 		}
 
